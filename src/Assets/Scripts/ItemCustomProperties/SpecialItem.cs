@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SpecialItem : EquippableItem
+{
+    public SpecialItem() : base(ItemType.Special) { }
+
+    public override void OnEquip()
+    {
+    }
+
+    public override void OnUnequip()
+    {
+    }
+}

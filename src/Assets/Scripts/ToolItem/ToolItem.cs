@@ -1,0 +1,72 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Item))]
+public class ToolItem : MonoBehaviour
+{
+    [Header("ToolItem")]
+    [Space(10)]
+    public DestroyableObject.DestroyableType toolType;
+    public float damage = 20f;
+    public float range = 1f;
+    public string animationTriggerOnUse;
+
+    private void Awake()
+    {
+        GetComponent<Item>().OnUseWhileInToolbarEvent += OnUseWhileInToolbar;
+    }
+
+    public void OnUseWhileInToolbar(Player player)
+    {
+        // do not allow to switch item without stopping previous attack
+        if (!player.CanSetTrigger() || player.GetCurrentAnimatorStateInfo().IsName(animationTriggerOnUse))
+            return;
+
+        Vector3 forward = player.transform.TransformDirection(Vector3.forward);
+        forward.y = player.transform.position.y;
+
+        RaycastHit hit;
+        if (Physics.Raycast(player.transform.position, forward, out hit, range, GameLayers.LayerMask(GameLayers.DestroyableObjects)))
+        {
+            DestroyableObject por = null;
+            if (hit.collider.gameObject.GetComponent<DestroyableObject>())
+            {
+                por = hit.collider.gameObject.GetComponent<DestroyableObject>();
+            }
+            else
+            {
+                por = FindParentWithComponent(hit.collider.gameObject);
+            }
+            // if hit an destroyable object
+            if (por)
+            {
+                // tool has right type to destroy
+                // OR
+                // it has any type
+                if (toolType == por.destroyableType || por.destroyableType == DestroyableObject.DestroyableType.Any)
+                {
+                    player.SetAnimatorTrigger(animationTriggerOnUse);
+                    por.TakeDamage(damage);
+                }
+            }
+        }
+    }
+
+    private DestroyableObject FindParentWithComponent(GameObject childObject)
+    {
+        // Get the Tranform.
+        Transform t = childObject.transform;
+        // Loop until there is no parent of the last t.
+        while (t.parent != null)
+        {
+            // Check the parent for the component, if it has it, return it!
+            if (t.parent.GetComponent<DestroyableObject>())
+            {
+                return t.parent.gameObject.GetComponent<DestroyableObject>();
+            }
+            // Move up the chain!
+            t = t.parent.transform;
+        }
+        // If it didn't find a parent with the component we searched for, return null.
+        return null;
+    }
+}

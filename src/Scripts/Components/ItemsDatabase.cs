@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ItemsDatabase : MonoBehaviour
+{
+    public static ItemsDatabase instance;
+
+    public Item[] items;
+
+    private void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        instance = null;
+    }
+}
