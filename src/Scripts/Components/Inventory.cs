@@ -206,4 +206,47 @@ public class Inventory : MonoBehaviour
 
         itemsContainer.items[slotToSelect]?.OnSelectInToolbar(player);
     }
+
+    public void OnItemSlotClick(ItemSlot slot)
+    {
+        if (!inventoryOpened)
+            return;
+
+        // first click takes the slot's item
+        if (!draggedItem.enabled)
+        {
+            if (slot.item)
+            {
+                draggedSlot = slot;
+                draggedItem.sprite = slot.item.Icon;
+                draggedItem.enabled = true;
+            }
+            return;
+        }
+
+        // second click swaps it with the clicked slot's place; only equippable items go into the equipment
+        draggedItem.enabled = false;
+        ItemsContainer from = draggedSlot.Container, to = slot.Container;
+        Item moved = from.items[draggedSlot.Id], swapped = to.items[slot.Id];
+        if (slot == draggedSlot || (to == itemsContainerEquipped && !(moved is EquippableItem))
+            || (from == itemsContainerEquipped && swapped && !(swapped is EquippableItem)))
+            return;
+
+        if (from == itemsContainerEquipped)
+        {
+            ((EquippableItem)moved).OnUnequip();
+            (swapped as EquippableItem)?.OnEquip();
+        }
+        if (to == itemsContainerEquipped)
+        {
+            ((EquippableItem)moved).OnEquip();
+            (swapped as EquippableItem)?.OnUnequip();
+        }
+
+        from.items[draggedSlot.Id] = swapped;
+        to.items[slot.Id] = moved;
+        from.UpdateItemSlot(draggedSlot.Id);
+        to.UpdateItemSlot(slot.Id);
+        UpdateToolbarSlots();
+    }
 }

@@ -213,7 +213,7 @@ public class CampfireCooking
         else
         {
             selectedCookableItem = containerToCook.FindFirstItemByType(
-                ItemType.Fuel, out selectedCookableItemIndex);
+                ItemType.Cookable, out selectedCookableItemIndex);
 
             if(selectedCookableItem)
             {

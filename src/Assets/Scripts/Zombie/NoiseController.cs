@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[DefaultExecutionOrder(1000)]
 public class NoiseController : SingletonMonobehaviour<NoiseController>
 {
     public List<ObjectNoise> noises = new List<ObjectNoise>();

@@ -6,11 +6,6 @@ public class RangeWeaponItem : WeaponItem
     public GameObject projectileToSpawn;
     public GameObject spawnProjectilePoint;
 
-    void Awake()
-    {
-
-    }
-
     public override void OnWeaponUse()
     {
         Vector3 mousePos = Input.mousePosition;

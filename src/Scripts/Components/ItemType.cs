@@ -1,0 +1,9 @@
+public enum ItemType
+{
+    Food,
+    Cookable,
+    Fuel,
+    Armor,
+    Boots,
+    Special
+}
