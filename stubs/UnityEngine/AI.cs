@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): navigation agents walking straight on the ground plane.
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete }
     public class NavMeshObstacle : Behaviour { }
     public class NavMeshSurface : Behaviour { }
 
@@ -11,7 +11,7 @@ namespace UnityEngine.AI
         Vector3 target;
         bool hasPath, stopped;
 
-        public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
+        public Vector3 destination { set => SetDestination(value); }
         public bool SetDestination(Vector3 p) { target = p; hasPath = true; return true; }
         public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
         public float remainingDistance => hasPath ? Flat(target - transform.position).magnitude : Mathf.Infinity;

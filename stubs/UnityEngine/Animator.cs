@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         internal string name;
         public int shortNameHash;
-        public float length, normalizedTime;
         public bool IsName(string n) => n == name;
     }
 
@@ -65,8 +64,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo
         {
-            name = Cur.name, shortNameHash = StringToHash(Cur.name), length = Cur.length,
-            normalizedTime = Cur.length > 0 ? t / Cur.length : t
+            name = Cur.name, shortNameHash = StringToHash(Cur.name)
         };
 
         AnimatorState Find(string n, float unknownLength) =>

@@ -15,12 +15,8 @@ namespace UnityEngine
             : new Dictionary<string, string>();
         static CultureInfo Inv => CultureInfo.InvariantCulture;
 
-        public static bool HasKey(string k) => P.ContainsKey(k);
         public static int GetInt(string k, int d = 0) => P.TryGetValue(k, out var s) && int.TryParse(s, NumberStyles.Integer, Inv, out var v) ? v : d;
-        public static float GetFloat(string k, float d = 0) => P.TryGetValue(k, out var s) && float.TryParse(s, NumberStyles.Float, Inv, out var v) ? v : d;
         public static void SetInt(string k, int v) { P[k] = v.ToString(Inv); Save(); }
-        public static void SetFloat(string k, float v) { P[k] = v.ToString(Inv); Save(); }
-        public static void DeleteAll() { P.Clear(); Save(); }
         public static void Save() => File.WriteAllLines(FileName, P.Select(e => e.Key + "=" + e.Value));
     }
 

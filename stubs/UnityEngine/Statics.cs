@@ -7,19 +7,17 @@ namespace UnityEngine;
 public static class Time
 {
     public static float deltaTime { get; internal set; }
-    public static float fixedDeltaTime => 0.02f;
     public static float time => (float)Engine.now;
     public static float timeSinceLevelLoad => (float)Engine.now;
 }
 
 public enum KeyCode
 {
-    None = 0,
     Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
     A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
     RightControl = 305, LeftControl = 306,
-    Mouse0 = 323, Mouse1, Mouse2
+    Mouse0 = 323
 }
 
 // A key or button set down reads "down" during the next frame only, "held" until released.

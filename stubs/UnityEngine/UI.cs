@@ -28,18 +28,13 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
-    {
-        public enum InputButton { Left, Right, Middle }
-        public InputButton button;
-        public Vector2 position;
-    }
+    public class PointerEventData { }
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
 {
-    public class Text : MonoBehaviour { public string text = ""; public Color color = Color.white; }
+    public class Text : MonoBehaviour { public string text = ""; }
     public class Image : MonoBehaviour { public Sprite sprite; public Color color = Color.white; }
     public class Scrollbar : MonoBehaviour { public float value, size = 1; }
     public class Button : MonoBehaviour, IPointerClickHandler
@@ -58,11 +53,11 @@ namespace UnityEngine
 {
     public static partial class Engine
     {
-        // Delivers a left click at the mouse to each enabled IPointerClickHandler on an active UI object.
+        // Delivers a click to each enabled IPointerClickHandler on an active UI object.
         public static void Click(GameObject ui)
         {
             if (!ui.activeInHierarchy) return;
-            var e = new PointerEventData { position = Input.mousePosition };
+            var e = new PointerEventData();
             foreach (var h in ui.GetComponents<IPointerClickHandler>())
                 if (!(h is Behaviour b) || b.enabled) h.OnPointerClick(e);
         }
