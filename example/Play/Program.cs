@@ -87,8 +87,8 @@ static class Play
     // Same-named siblings are told apart by "#N" after the name, from the second one on.
     static string Path(Transform t)
     {
-        var siblings = Children(t.parent).Where(s => s.name == t.name).ToList();
-        string name = siblings.IndexOf(t) > 0 ? t.name + "#" + (siblings.IndexOf(t) + 1) : t.name;
+        int n = Children(t.parent).Where(s => s.name == t.name).ToList().IndexOf(t) + 1;
+        string name = n > 1 ? t.name + "#" + n : t.name;
         return t.parent ? Path(t.parent) + "/" + name : name;
     }
 
