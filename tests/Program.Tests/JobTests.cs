@@ -18,6 +18,11 @@ public class JobTests
         Assert.Equal(720, Screen.height);
         Assert.Equal("20.0 / 20.0", Game.Text("Canvas/PlayerHealth/Text"));
         Assert.Equal("50.0 / 50.0", Game.Text("Canvas/MainBuildingHealth/Text"));
+
+        // a second items database goes, the first stays
+        new GameObject("Database").AddComponent<ItemsDatabase>();
+        Engine.Frame();
+        Assert.True(ItemsDatabase.instance);
     }
 
     [Fact]
@@ -165,6 +170,8 @@ public class JobTests
         Game.Click();
         Assert.Equal(5, tree.health);
         Engine.Run(1);
+        // standing 2 m higher, the tree in front is hit all the same
+        Game.Player.transform.position += Vector3.up * 2;
         Game.Click();
         Engine.Run(0.1f);
         Assert.False(tree);
@@ -184,6 +191,10 @@ public class JobTests
         Game.PickUp("Campfire");
         Game.Give("Campfire");
         Game.Key(KeyCode.Alpha2);
+        // opening and closing the inventory leaves one preview
+        Game.Key(KeyCode.I);
+        Game.Key(KeyCode.I);
+        Assert.Single(Object.FindObjectsOfType<Campfire>());
         var target = Game.Player.transform.position + new Vector3(3, 0, 2);
 
         Game.MouseAt(target);
@@ -224,6 +235,16 @@ public class JobTests
         Engine.Run(3);
         Assert.Equal("CookedMeat", Game.Icon("Canvas/CampfireUI/Cooked/Slot0"));
         Assert.Null(Game.Icon("Canvas/CampfireUI/ToCook/Slot0"));
+
+        // of two more wood (that lay on the ground), the one that does not fit yet waits in its slot
+        var wood = Game.New("Wood");
+        wood.itemCount = 2;
+        Engine.Frame();
+        Game.Player.inventory.AddItem(wood);
+        Game.Move("Canvas/Inventory/Slots/Slot1", "Canvas/CampfireUI/Fuel/Slot0");
+        Engine.Run(0.5f);
+        Assert.Equal("6 / 10", Game.Text("Canvas/CampfireUI/FuelText"));
+        Assert.Equal("Wood", Game.Icon("Canvas/CampfireUI/Fuel/Slot0"));
 
         Game.StandAt(6, -6);
         Assert.False(GameObject.Find("Canvas/CampfireUI"));
@@ -350,8 +371,11 @@ public class JobTests
     {
         Game.Load();
         var toMiddle = Game.Zombie(0, 8);
+        // 2 m higher up, it hits the building from its reach
+        toMiddle.transform.position += Vector3.up * 2;
         Engine.Run(5);
         Assert.True(Game.Find<DestroyableObject>("MainBuilding").health < 50);
+        Assert.True(toMiddle.transform.position.z > 2.3f);
         Assert.NotEqual("50.0 / 50.0", Game.Text("Canvas/MainBuildingHealth/Text"));
 
         var wandering = Object.FindObjectsOfType<Zombie>().First(z => z.gameObject != toMiddle);

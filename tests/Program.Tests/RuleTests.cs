@@ -112,12 +112,19 @@ public class RuleTests
     {
         Game.Load();
         Game.Find<DestroyableObject>("MainBuilding").canEnemiesDestroy = false;
+        // the player keeps out of the zombies' way
+        Game.StandAt(-20, 20);
         Engine.Run(62);
         Assert.Equal(2, Object.FindObjectsOfType<ZombieMovementController>().Count(z => z.goToMiddle));
 
         // the first wave's zombies live on, yet the next wave comes once its time is out
         Engine.Run(60 + 20 + 2);
         Assert.Equal(6, Object.FindObjectsOfType<ZombieMovementController>().Count(z => z.goToMiddle));
+        Assert.False(GameObject.Find("Canvas/GameEnded"));
+
+        // the last wave does not end by its time: no win while its zombies live
+        Engine.Run(60 + 20 + 60);
+        Assert.Equal(12, Object.FindObjectsOfType<ZombieMovementController>().Count(z => z.goToMiddle));
         Assert.False(GameObject.Find("Canvas/GameEnded"));
     }
 }

@@ -205,6 +205,7 @@ public class Inventory : MonoBehaviour
         selectedItemSlot = slotToSelect;
 
         itemsContainer.items[slotToSelect]?.OnSelectInToolbar(player);
+        selectedItemToolbar = itemsContainer.items[slotToSelect];
     }
 
     public void OnItemSlotClick(ItemSlot slot)

@@ -20,6 +20,7 @@ public class ItemsDatabase : MonoBehaviour
 
     private void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 }

@@ -172,7 +172,7 @@ public class ZombieMovementController : MonoBehaviour
     {
         // wystrzelenia promienia w kierunku w którym patrzy zombie, jeżeli napotka objekt to nastąpi atak na dany objekt
         var forward = transform.TransformDirection(Vector3.forward);
-        forward.y = transform.position.y;
+        forward.y = 0;
 
         if (Physics.Raycast(transform.position, forward,
                 out RaycastHit hit, attackMeleeRange,

@@ -138,7 +138,7 @@ public class CampfireFuel
         {
             var fuelItemComponent = selectedFuelItem.GetComponent<Fuel>();
 
-            if (fuelItemComponent.value > fuelMax - fuel || FuelPercentage() < 0.5f)
+            if (fuelItemComponent.value <= fuelMax - fuel || FuelPercentage() < 0.5f)
             {
                 fuel += fuelItemComponent.value;
                 if (fuel > fuelMax) fuel = fuelMax;

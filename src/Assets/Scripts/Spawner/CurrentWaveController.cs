@@ -30,6 +30,7 @@ public class CurrentWaveController : SingletonMonobehaviour<CurrentWaveControlle
 
             OnWaveEndedEvent?.Invoke();
             waveCanceled = true;
+            currWave++;
         }
     }
 

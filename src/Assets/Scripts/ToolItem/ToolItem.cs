@@ -22,7 +22,7 @@ public class ToolItem : MonoBehaviour
             return;
 
         Vector3 forward = player.transform.TransformDirection(Vector3.forward);
-        forward.y = player.transform.position.y;
+        forward.y = 0;
 
         RaycastHit hit;
         if (Physics.Raycast(player.transform.position, forward, out hit, range, GameLayers.LayerMask(GameLayers.DestroyableObjects)))
