@@ -174,18 +174,16 @@ public class PlaceableItem : MonoBehaviour
         RaycastHit hit;
         if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, GameLayers.LayerMask(GameLayers.Terrain)))
         {
-            // c is just an alias
-            Vector3 c = hit.point;
             Vector3 playerPos = playerParent.position;
 
-            if (Vector3.Distance(c, playerPos) <= maxRange)
+            if (Vector3.Distance(hit.point, playerPos) <= maxRange)
             {
                 placeableItemPreview.transform.position = hit.point;
             }
             else
             {
                 // get a node on a line towards the hit vector
-                Vector3 dir = c - playerPos;
+                Vector3 dir = hit.point - playerPos;
                 placeableItemPreview.transform.position = playerPos + dir.normalized * maxRange;
             }
         }

@@ -20,14 +20,13 @@ public class SpawnerPlatformsSetup : MonoBehaviour
         int i = 0;
         foreach(SpawningPlatform prefab in spawningPlatforms)
         {
-            Component c = prefab;
-            SpawningPlatform worldPlaceInstance = Instantiate(c.gameObject, worldGenerator.transform).GetComponent<SpawningPlatform>();
+            SpawningPlatform worldPlaceInstance = Instantiate(prefab.gameObject, worldGenerator.transform).GetComponent<SpawningPlatform>();
             worldPlaceInstance.SetPositionAndSize(worldGenerator.properties.mapSize);
             spawningPlatforms[i] = worldPlaceInstance;
             i++;
 
             // disable atributes of prefabs
-            c.gameObject.SetActive(false);
+            prefab.gameObject.SetActive(false);
         }
     }
 }
