@@ -45,9 +45,9 @@ public class Player : MonoBehaviour
         return animator.GetCurrentAnimatorStateInfo(0);
     }
 
-    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layoutIndex)
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
     {
-        return animator.GetCurrentAnimatorStateInfo(layoutIndex);
+        return animator.GetCurrentAnimatorStateInfo(layerIndex);
     }
 
     public Item GetItemSelectedInToolbar()

@@ -27,25 +27,25 @@ public class ToolItem : MonoBehaviour
         RaycastHit hit;
         if (Physics.Raycast(player.transform.position, forward, out hit, range, GameLayers.LayerMask(GameLayers.DestroyableObjects)))
         {
-            DestroyableObject por = null;
+            DestroyableObject destroyableObject = null;
             if (hit.collider.gameObject.GetComponent<DestroyableObject>())
             {
-                por = hit.collider.gameObject.GetComponent<DestroyableObject>();
+                destroyableObject = hit.collider.gameObject.GetComponent<DestroyableObject>();
             }
             else
             {
-                por = FindParentWithComponent(hit.collider.gameObject);
+                destroyableObject = FindParentWithComponent(hit.collider.gameObject);
             }
             // if hit an destroyable object
-            if (por)
+            if (destroyableObject)
             {
                 // tool has right type to destroy
                 // OR
                 // it has any type
-                if (toolType == por.destroyableType || por.destroyableType == DestroyableObject.DestroyableType.Any)
+                if (toolType == destroyableObject.destroyableType || destroyableObject.destroyableType == DestroyableObject.DestroyableType.Any)
                 {
                     player.SetAnimatorTrigger(animationTriggerOnUse);
-                    por.TakeDamage(damage);
+                    destroyableObject.TakeDamage(damage);
                 }
             }
         }
