@@ -26,7 +26,7 @@ public class EditorGameSettings : MonoBehaviour
         if(playerForwardDrawLineLength > 0)
         {
             var p = player.gameObject.transform.forward * playerForwardDrawLineLength;
-            Debug.DrawRay(player.gameObject.transform.position + new Vector3(0, 1, 0),
+            Debug.DrawRay(player.gameObject.transform.position + Vector3.up,
                 p, Color.red);
         }
     }

@@ -231,7 +231,7 @@ public class ZombieMovementController : MonoBehaviour
             {
                 if(goToMiddle)
                 {
-                    position = new Vector3(0, 0, 0);
+                    position = Vector3.zero;
                 }
             }
             else

@@ -64,7 +64,7 @@ public class Spawner : MonoBehaviour
         spawningPlatforms = GetComponent<SpawnerPlatformsSetup>().spawningPlatforms;
         zombieToSpawnInWave = numbOfZombiesFirstWave;
 
-        spawnPointShift = new Vector3(1f, 0f, 0f) * 2f;
+        spawnPointShift = Vector3.right * 2f;
 
         StartCoroutine("SpawnWave");
     }

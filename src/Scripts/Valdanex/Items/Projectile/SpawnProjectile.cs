@@ -31,7 +31,7 @@ public class SpawnProjectile : MonoBehaviour
             if (positionPlane.Raycast(mouseRay, out distanceToPlainFromCamera))
             {
                 GameObject spawned = Instantiate(projectileToSpawn, player.transform.position, Quaternion.identity);
-                Vector3 offset = new Vector3(0, 1, 0);
+                Vector3 offset = Vector3.up;
                 spawned.transform.position += offset;
 
                 Vector3 shootTarget = mouseRay.GetPoint(distanceToPlainFromCamera);
