@@ -187,7 +187,7 @@ public class Inventory : MonoBehaviour
 
             if (selectedItemSlot != -1 && toolbarSlots[selectedItemSlot].item != null && Input.GetMouseButtonDown(0))
             {
-                slots[selectedItemSlot].item.GetComponent<Item>().OnUseWhileInToolbar(player);
+                slots[selectedItemSlot].item.OnUseWhileInToolbar(player);
             }
         }
     }

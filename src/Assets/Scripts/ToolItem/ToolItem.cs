@@ -64,7 +64,7 @@ public class ToolItem : MonoBehaviour
                 return t.parent.gameObject.GetComponent<DestroyableObject>();
             }
             // Move up the chain!
-            t = t.parent.transform;
+            t = t.parent;
         }
         // If it didn't find a parent with the component we searched for, return null.
         return null;
