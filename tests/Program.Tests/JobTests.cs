@@ -4,7 +4,7 @@ using UnityEngine.AI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test a job (shared/JOBS.md), each played from the main scene.
+// One test for each thing the game does, each played from the main scene.
 public class JobTests
 {
     [Fact]
